@@ -1,0 +1,13 @@
+using System.Data.SQLite;
+
+namespace OrganizeYourSearch.DataAccessLayer
+{
+    public class DataAccessBase
+    {
+        public DataAccessBase()
+        {
+
+        }
+       
+    }
+}

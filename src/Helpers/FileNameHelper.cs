@@ -1,0 +1,42 @@
+using System;
+using System.Collections.Generic;
+
+namespace OrganizeYourSearch.Helpers
+{
+    public static class FileNameHelper
+    {
+        public static string GetFileNameOnlyWithoutExtension(string completeFilePath)
+        {
+            int position = completeFilePath.LastIndexOf('\\') + 1;
+            string fileNameWithExt = completeFilePath.Substring(position);
+
+            return FileNameHelper.RemoveExension(fileNameWithExt);
+        }
+        public static string GetFileNameOnlyWithExtension(string completeFilePath)
+        {
+            int position = completeFilePath.LastIndexOf('\\') + 1;
+            string fileNameWithExt = completeFilePath.Substring(position);
+
+            return fileNameWithExt;
+        }
+
+        public static string GetFilePathWithFileNameWithoutExtension(string completeFilePath)
+        {
+            return FileNameHelper.RemoveExension(completeFilePath);
+        }
+
+
+        public static string RemoveExension(string withExtension)
+        {
+            string result = withExtension.Remove(withExtension.LastIndexOf('.'));
+            return result;
+        }
+
+
+        public static string ConstructFullFilePath(string fileName, string extension, string directoryPath)
+        {
+            throw new Exception();
+        }
+
+    }
+}
