@@ -30,6 +30,7 @@ namespace OrganizeYourSearch
                 this.Tags = WPFApplication.Database.GetTags(SearchBox.Text);
                 this.LstTags.ItemsSource = Tags;
                 this.LstTags.DisplayMemberPath = "TagName";
+                this.LstTagInstances.DisplayMemberPath = "DocTitle";
                 this.LstTagInstances.ItemsSource = this.TagInstances;
             }
             catch (Exception ex)

@@ -346,7 +346,7 @@ namespace OrganizeYourSearch
             try
             {
                 string sText = FDPV.Selection.Text;
-                string fileName = _fileName.Substring(_fileName.LastIndexOf("\\") + 1, _fileName.LastIndexOf(".") - _fileName.LastIndexOf("\\"));
+                string fileName = _fileName.Substring(_fileName.LastIndexOf("\\") + 1, _fileName.LastIndexOf(".") - _fileName.LastIndexOf("\\") - 1);
                 fileName = fileName.ToUpper();
                 int startOffset = 0;
                 int endOffset = sText.Length;
