@@ -152,6 +152,7 @@ namespace OrganizeYourSearch
         {
             try
             {
+                wbBrowser.InvokeScript("eval", "document.execCommand('Stop')");
             }
             catch
             {

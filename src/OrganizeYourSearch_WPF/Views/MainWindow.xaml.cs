@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Fluent;
 using System.Windows;
 using System.Windows.Controls;
@@ -34,6 +35,55 @@ namespace OrganizeYourSearch
 
         private void InitializeRibbonComponents()
         {
+            // Font face and size of the selection in the selected tab's editor
+            this.cbFontFace.ItemsSource = Fonts.SystemFontFamilies.OrderBy(fontFamily => fontFamily.Source);
+            this.cbFontFace.SelectionChanged += (sender, e) => ApplyToSelectedEditor(richTextBox => richTextBox.Selection.ApplyPropertyValue(TextElement.FontFamilyProperty, this.cbFontFace.SelectedItem));
+            this.cbFontSize.ItemsSource = new double[] { 8, 9, 10, 11, 12, 14, 16, 18, 20, 24, 28, 36, 48, 72 };
+            this.cbFontSize.SelectionChanged += (sender, e) => ApplyToSelectedEditor(richTextBox => richTextBox.Selection.ApplyPropertyValue(TextElement.FontSizeProperty, this.cbFontSize.SelectedItem));
+
+            AddColorItems(this.FontColor, TextElement.ForegroundProperty, "Black", "Red", "Green", "Blue");
+            AddColorItems(this.TextHighlightColor, TextElement.BackgroundProperty, "Yellow", "Lime", "Cyan", "Pink", "Transparent");
+
+            // Bullets, numbering, indent and line spacing of the selected paragraphs
+            AddDropDownItem(this.Bullet, "Bullets", richTextBox => EditingCommands.ToggleBullets.Execute(null, richTextBox));
+            AddDropDownItem(this.Numbering, "Numbering", richTextBox => EditingCommands.ToggleNumbering.Execute(null, richTextBox));
+            AddDropDownItem(this.IncreaseIndent, "Increase Indent", richTextBox => EditingCommands.IncreaseIndentation.Execute(null, richTextBox));
+            foreach (double spacing in new double[] { 1, 1.5, 2 })
+            {
+                AddDropDownItem(this.Spacing, spacing, richTextBox => richTextBox.Selection.ApplyPropertyValue(Block.LineHeightProperty,
+                    spacing * richTextBox.Document.FontFamily.LineSpacing * richTextBox.Document.FontSize));
+            }
+        }
+
+        private void AddColorItems(DropDownButton dropDown, DependencyProperty property, params string[] colorNames)
+        {
+            foreach (string colorName in colorNames)
+            {
+                object brush = new BrushConverter().ConvertFromString(colorName);
+                AddDropDownItem(dropDown, colorName, richTextBox => richTextBox.Selection.ApplyPropertyValue(property, brush));
+            }
+        }
+
+        private void AddDropDownItem(DropDownButton dropDown, object header, Action<RichTextBox> action)
+        {
+            MenuItem item = new MenuItem();
+            item.Header = header;
+            item.Click += (sender, e) => ApplyToSelectedEditor(action);
+            dropDown.Items.Add(item);
+        }
+
+        // The editor of the selected tab is the RichTextBox in its Grid; other tabs have none
+        private void ApplyToSelectedEditor(Action<RichTextBox> action)
+        {
+            var grid = this.DocTabControl.SelectedContent as Grid;
+            if (grid != null)
+            {
+                foreach (RichTextBox richTextBox in grid.Children.OfType<RichTextBox>())
+                {
+                    action(richTextBox);
+                    richTextBox.Focus();
+                }
+            }
         }
 
         private Color ColorFromHexValue(string hexColor)
