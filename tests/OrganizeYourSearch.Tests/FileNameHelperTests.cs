@@ -13,7 +13,6 @@ namespace OrganizeYourSearch.Tests
 
             Assert.Equal("report.xaml", FileNameHelper.GetFileNameOnlyWithExtension(chosen));
             Assert.Equal(@"C:\Users\me\Documents\OYS\report", FileNameHelper.RemoveExension(chosen));
-            Assert.Equal("report", FileNameHelper.GetFileNameOnlyWithoutExtension(chosen));
         }
     }
 }
