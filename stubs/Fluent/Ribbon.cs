@@ -78,7 +78,6 @@ namespace Fluent
     }
 
     /// <summary>A ribbon button that opens the list of the items put in it.</summary>
-    [ContentProperty("Items")]
     public class DropDownButton : Button
     {
         public DropDownButton()
