@@ -18,27 +18,31 @@ namespace OrganizeYourSearch.Startups
         protected override bool OnStartup(Microsoft.VisualBasic.ApplicationServices.StartupEventArgs eventArgs)
         {
             myWpfApp = new WPFApplication();
-            myWpfApp.Run();
 
-            //if double clicked
-            if (eventArgs.CommandLine.Count > 0)
+            //if double clicked, add the tab once Run has shown the main window (Run blocks until the application exits)
+            myWpfApp.Dispatcher.BeginInvoke(new Action(() =>
             {
-                try
+                if (eventArgs.CommandLine.Count > 0)
                 {
-                    string[] args = eventArgs.CommandLine.ToArray();
-                    
-                    MainWindow temp = myWpfApp.MainWindow as MainWindow;
-                    if (temp != null)
+                    try
                     {
-                        temp.Method_AddNewTab(args);
+                        string[] args = eventArgs.CommandLine.ToArray();
+                        
+                        MainWindow temp = myWpfApp.MainWindow as MainWindow;
+                        if (temp != null)
+                        {
+                            temp.Method_AddNewTab(args);
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show("Exception from OnStartupNextInstance:\n" + ex.Message);
                     }
                 }
-                catch (Exception ex)
-                {
-                    MessageBox.Show("Exception from OnStartupNextInstance:\n" + ex.Message);
-                }
-            }
-            return true;
+            }));
+            myWpfApp.Run();
+            //the WPF application has ended: there is no Windows Forms main form to run
+            return false;
         }
         protected override void OnStartupNextInstance(StartupNextInstanceEventArgs eventArgs)
         {

@@ -204,7 +204,7 @@ namespace OrganizeYourSearch
 
                 document.Blocks.Add(p1);
 
-                if (!string.IsNullOrEmpty(str[1]))
+                if (str.Length > 1 && !string.IsNullOrEmpty(str[1]))
                 {
                     Paragraph p2 = new Paragraph();
 

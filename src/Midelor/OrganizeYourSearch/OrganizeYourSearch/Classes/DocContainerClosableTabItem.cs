@@ -97,6 +97,8 @@ namespace OrganizeYourSearch
                 _annServ = new AnnotationService((DocumentViewerBase)FDPV);
 
                 _annStore.StoreContentChanged += new StoreContentChangedEventHandler(_annStore_StoreContentChanged);
+                //a comment's text and its note's place reach the store as cargo changes: write them as well
+                _annStore.CargoChanged += new AnnotationResourceChangedEventHandler((sender, e) => FlushAnnotationsToFile());
                 _annServ.Enable(_annStore);              
 
                 IList<Annotation> anns = _annServ.Store.GetAnnotations();
@@ -447,7 +449,7 @@ namespace OrganizeYourSearch
             Annotation ann;
             ann = fe_prev.Tag as Annotation;
             _annStore.DeleteAnnotation(ann.Id);
-            _annStore.Flush();
+            FlushAnnotationsToFile();
 
             //Delete the TreViewItem or ListViewItem
             if (fe.GetType() == typeof(TreeView))
