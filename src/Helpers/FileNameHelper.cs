@@ -10,7 +10,7 @@ namespace OrganizeYourSearch.Helpers
             int position = completeFilePath.LastIndexOf('\\') + 1;
             string fileNameWithExt = completeFilePath.Substring(position);
 
-            return FileNameHelper.RemoveExension(fileNameWithExt);
+            return FileNameHelper.RemoveExtension(fileNameWithExt);
         }
         public static string GetFileNameOnlyWithExtension(string completeFilePath)
         {
@@ -22,11 +22,11 @@ namespace OrganizeYourSearch.Helpers
 
         public static string GetFilePathWithFileNameWithoutExtension(string completeFilePath)
         {
-            return FileNameHelper.RemoveExension(completeFilePath);
+            return FileNameHelper.RemoveExtension(completeFilePath);
         }
 
 
-        public static string RemoveExension(string withExtension)
+        public static string RemoveExtension(string withExtension)
         {
             string result = withExtension.Remove(withExtension.LastIndexOf('.'));
             return result;

@@ -12,7 +12,7 @@ namespace OrganizeYourSearch.Tests
             string chosen = @"C:\Users\me\Documents\OYS\report.xaml";
 
             Assert.Equal("report.xaml", FileNameHelper.GetFileNameOnlyWithExtension(chosen));
-            Assert.Equal(@"C:\Users\me\Documents\OYS\report", FileNameHelper.RemoveExension(chosen));
+            Assert.Equal(@"C:\Users\me\Documents\OYS\report", FileNameHelper.RemoveExtension(chosen));
         }
     }
 }

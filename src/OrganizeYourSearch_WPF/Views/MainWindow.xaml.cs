@@ -285,7 +285,7 @@ namespace OrganizeYourSearch
                             string fileName = saveDialog.FileName;
                             
                             // create folder for keeping annotations with its filename.
-                            var dir = FileNameHelper.RemoveExension(fileName);
+                            var dir = FileNameHelper.RemoveExtension(fileName);
 
                             Directory.CreateDirectory(dir);
 
