@@ -54,7 +54,6 @@ namespace OrganizeYourSearch
             try
             {
                 //Add FlowDocumentPageViewer with VerticalTabControl and show the tree view of the document
-                Style s = new Style();
                 DockPanel dp = new DockPanel();
                 dp.Background = new SolidColorBrush(ColorFromHexValue("#FFB1B1DA"));
                 _vertTabCtrl = new VerticalPlacementTabControl();
@@ -94,7 +93,7 @@ namespace OrganizeYourSearch
                 _annStore = new XmlStreamStore(_annotationBuffer);
 
                 //initialize the store with the current document view
-                _annServ = new AnnotationService((DocumentViewerBase)FDPV);
+                _annServ = new AnnotationService(FDPV);
 
                 _annStore.StoreContentChanged += new StoreContentChangedEventHandler(_annStore_StoreContentChanged);
                 //a comment's text and its note's place reach the store as cargo changes: write them as well
@@ -503,11 +502,6 @@ namespace OrganizeYourSearch
 
                 if (tstart == null)
                     return;
-
-                TextPointer tend = doc.ContentStart.GetPositionAtOffset(int.Parse(ls[1]), LogicalDirection.Forward);
-
-                TextRange trtest = new TextRange(tstart, tend);
-                string x = trtest.Text;
 
                 //To make sure, the parent of the target text is a FrameworkContentElement
                 FrameworkContentElement targetText = tstart.Parent as FrameworkContentElement;

@@ -212,7 +212,7 @@ namespace OrganizeYourSearch
             SQLiteCommand cmd = new SQLiteCommand(conn);
             cmd.CommandText = sql;
             Object value = cmd.ExecuteScalar();
-            value = (value == DBNull.Value) ? (object)0L : value;
+            value = (value == DBNull.Value) ? 0L : value;
             return value;
         }
 
@@ -224,7 +224,7 @@ namespace OrganizeYourSearch
             cmd.CommandText = sql;
             cmd.Parameters.AddRange(parameters);
             Object value = cmd.ExecuteScalar();
-            value = (value == DBNull.Value) ? (object)0L : value;
+            value = (value == DBNull.Value) ? 0L : value;
             return value;
         }
     }
