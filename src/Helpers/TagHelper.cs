@@ -18,7 +18,7 @@ namespace OrganizeYourSearch.Helpers
 
 
             //Calculate size factor/font size
-            int sizeFactor = (int) (MinFontSize + ( (maxFreq - (maxFreq - (curFreq - minFreq))) * fontSizeRange) ); 
+            int sizeFactor = (int) (MinFontSize + ( (curFreq - minFreq) * fontSizeRange) ); 
 
             return sizeFactor;
         }
