@@ -89,10 +89,10 @@ namespace OrganizeYourSearch
         {
             DependencyObject source = e.Source as DependencyObject;
             MainWindow mywin;
-            TagInstanceDetail x = LstTagInstances.SelectedValue as TagInstanceDetail;
-            if (x == null)
+            TagInstanceDetail selectedTagInstance = LstTagInstances.SelectedValue as TagInstanceDetail;
+            if (selectedTagInstance == null)
                 return;
-            string location = x.Location;
+            string location = selectedTagInstance.Location;
             while(true){
                  source = System.Windows.LogicalTreeHelper.GetParent(source);
                 mywin = source as MainWindow;
