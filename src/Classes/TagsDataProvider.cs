@@ -45,22 +45,26 @@ namespace OrganizeYourSearch
             ObservableCollection<Tag> results = new ObservableCollection<Tag>();
             try
             {
-                SQLiteConnection conn = new SQLiteConnection(dbConnection);
-                conn.Open();
-                SQLiteCommand cmd = new SQLiteCommand(conn);
-                cmd.CommandText = "select TagList.TagId,TagName,CurFreq from TagList, (select TagId,count(TagId) as CurFreq from TagInstanceDetails group by TagId) as CountTable where TagList.TagId=CountTable.TagId and TagList.TagName like @tagNamePart";
-                cmd.Parameters.AddWithValue("@tagNamePart", "%" + tagNamePart + "%");
-                SQLiteDataReader reader = null;
-
-                reader = cmd.ExecuteReader();
-                results.Clear();
-                while (reader.Read())
+                using (SQLiteConnection conn = new SQLiteConnection(dbConnection))
+                using (SQLiteCommand cmd = new SQLiteCommand(conn))
                 {
-                    Tag temp = new Tag((long)reader["TagId"], (long)reader["CurFreq"], (string)reader["TagName"], MaxFreq, MinFreq);
-                    results.Add(temp);
+                    conn.Open();
+                    cmd.CommandText = "select TagList.TagId,TagName,CurFreq from TagList, (select TagId,count(TagId) as CurFreq from TagInstanceDetails group by TagId) as CountTable where TagList.TagId=CountTable.TagId and TagList.TagName like @tagNamePart";
+                    cmd.Parameters.AddWithValue("@tagNamePart", "%" + tagNamePart + "%");
+                    SQLiteDataReader reader = null;
+
+                    using (reader = cmd.ExecuteReader())
+                    {
+                        results.Clear();
+                        while (reader.Read())
+                        {
+                            Tag temp = new Tag((long)reader["TagId"], (long)reader["CurFreq"], (string)reader["TagName"], MaxFreq, MinFreq);
+                            results.Add(temp);
+                        }
+                        reader.Close();
+                    }
+                    conn.Close();
                 }
-                reader.Close();
-                conn.Close();
 
             }
             catch (Exception ex)
@@ -80,20 +84,24 @@ namespace OrganizeYourSearch
             try
             {
 
-                SQLiteConnection conn = new SQLiteConnection(dbConnection);
-                conn.Open();
-                SQLiteCommand cmd = new SQLiteCommand(conn);
-                cmd.CommandText = string.Format("select * from TagInstanceDetails where TagId={0}", tagId);
-                SQLiteDataReader reader = cmd.ExecuteReader();
-                results.Clear();
-                while (reader.Read())
+                using (SQLiteConnection conn = new SQLiteConnection(dbConnection))
+                using (SQLiteCommand cmd = new SQLiteCommand(conn))
                 {
-                    TagInstanceDetail temp = new TagInstanceDetail((long)reader["InstanceId"], (long)reader["TagId"], (long)reader["StartPoint"], (long)reader["EndPoint"], (string)reader["Location"], (string)reader["DocTitle"], (string)reader["Description"]);
+                    conn.Open();
+                    cmd.CommandText = string.Format("select * from TagInstanceDetails where TagId={0}", tagId);
+                    using (SQLiteDataReader reader = cmd.ExecuteReader())
+                    {
+                        results.Clear();
+                        while (reader.Read())
+                        {
+                            TagInstanceDetail temp = new TagInstanceDetail((long)reader["InstanceId"], (long)reader["TagId"], (long)reader["StartPoint"], (long)reader["EndPoint"], (string)reader["Location"], (string)reader["DocTitle"], (string)reader["Description"]);
                     
-                    results.Add(temp);
+                            results.Add(temp);
+                        }
+                        reader.Close();
+                    }
+                    conn.Close();
                 }
-                reader.Close();
-                conn.Close();
             }
             catch (Exception ex)
             {
@@ -109,18 +117,22 @@ namespace OrganizeYourSearch
             try
             {
                 
-                SQLiteConnection conn = new SQLiteConnection(dbConnection);
-                conn.Open();
-                SQLiteCommand cmd = new SQLiteCommand(conn);
-                cmd.CommandText = "select * from TagList where TagName=@TagName";
-                cmd.Parameters.AddWithValue("@TagName", TagName);
-                SQLiteDataReader reader = cmd.ExecuteReader();
-                while (reader.Read())
+                using (SQLiteConnection conn = new SQLiteConnection(dbConnection))
+                using (SQLiteCommand cmd = new SQLiteCommand(conn))
                 {
-                    tagId = (long)reader["TagId"];
+                    conn.Open();
+                    cmd.CommandText = "select * from TagList where TagName=@TagName";
+                    cmd.Parameters.AddWithValue("@TagName", TagName);
+                    using (SQLiteDataReader reader = cmd.ExecuteReader())
+                    {
+                        while (reader.Read())
+                        {
+                            tagId = (long)reader["TagId"];
+                        }
+                        reader.Close();
+                    }
+                    conn.Close();
                 }
-                reader.Close();
-                conn.Close();
             }
             catch (Exception ex)
             {
@@ -174,58 +186,68 @@ namespace OrganizeYourSearch
 
         public int ExecuteNonQuery(int tagId)
         {
-            SQLiteConnection conn = new SQLiteConnection(dbConnection);
-            conn.Open();
-            SQLiteCommand cmd = new SQLiteCommand(conn);
-            cmd.CommandText = "select * from TagInstanceDetails where TagId=" + tagId;
+            using (SQLiteConnection conn = new SQLiteConnection(dbConnection))
+            using (SQLiteCommand cmd = new SQLiteCommand(conn))
+            {
+                conn.Open();
+                cmd.CommandText = "select count(*) from TagInstanceDetails where TagId=" + tagId;
 
-            int rowsUpdated = cmd.ExecuteNonQuery();
-            return rowsUpdated;
+                int rowsUpdated = Convert.ToInt32(cmd.ExecuteScalar());
+                return rowsUpdated;
+            }
 
         }
 
         public int ExecuteNonQuery(string str)
         {
-            SQLiteConnection conn = new SQLiteConnection(dbConnection);
-            conn.Open();
-            SQLiteCommand cmd = new SQLiteCommand(conn);
-            cmd.CommandText = str;
-            int rowsUpdated = cmd.ExecuteNonQuery();
-            return rowsUpdated;
+            using (SQLiteConnection conn = new SQLiteConnection(dbConnection))
+            using (SQLiteCommand cmd = new SQLiteCommand(conn))
+            {
+                conn.Open();
+                cmd.CommandText = str;
+                int rowsUpdated = cmd.ExecuteNonQuery();
+                return rowsUpdated;
+            }
         }
 
         private int ExecuteNonQuery(string str, params SQLiteParameter[] parameters)
         {
-            SQLiteConnection conn = new SQLiteConnection(dbConnection);
-            conn.Open();
-            SQLiteCommand cmd = new SQLiteCommand(conn);
-            cmd.CommandText = str;
-            cmd.Parameters.AddRange(parameters);
-            int rowsUpdated = cmd.ExecuteNonQuery();
-            return rowsUpdated;
+            using (SQLiteConnection conn = new SQLiteConnection(dbConnection))
+            using (SQLiteCommand cmd = new SQLiteCommand(conn))
+            {
+                conn.Open();
+                cmd.CommandText = str;
+                cmd.Parameters.AddRange(parameters);
+                int rowsUpdated = cmd.ExecuteNonQuery();
+                return rowsUpdated;
+            }
         }
 
         public Object ExecuteScalar(string sql)
         {
-            SQLiteConnection conn = new SQLiteConnection(dbConnection);
-            conn.Open();
-            SQLiteCommand cmd = new SQLiteCommand(conn);
-            cmd.CommandText = sql;
-            Object value = cmd.ExecuteScalar();
-            value = (value == DBNull.Value) ? 0L : value;
-            return value;
+            using (SQLiteConnection conn = new SQLiteConnection(dbConnection))
+            using (SQLiteCommand cmd = new SQLiteCommand(conn))
+            {
+                conn.Open();
+                cmd.CommandText = sql;
+                Object value = cmd.ExecuteScalar();
+                value = (value == DBNull.Value) ? 0L : value;
+                return value;
+            }
         }
 
         private Object ExecuteScalar(string sql, params SQLiteParameter[] parameters)
         {
-            SQLiteConnection conn = new SQLiteConnection(dbConnection);
-            conn.Open();
-            SQLiteCommand cmd = new SQLiteCommand(conn);
-            cmd.CommandText = sql;
-            cmd.Parameters.AddRange(parameters);
-            Object value = cmd.ExecuteScalar();
-            value = (value == DBNull.Value) ? 0L : value;
-            return value;
+            using (SQLiteConnection conn = new SQLiteConnection(dbConnection))
+            using (SQLiteCommand cmd = new SQLiteCommand(conn))
+            {
+                conn.Open();
+                cmd.CommandText = sql;
+                cmd.Parameters.AddRange(parameters);
+                Object value = cmd.ExecuteScalar();
+                value = (value == DBNull.Value) ? 0L : value;
+                return value;
+            }
         }
     }
 }

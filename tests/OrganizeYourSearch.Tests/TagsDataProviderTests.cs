@@ -8,12 +8,15 @@ namespace OrganizeYourSearch.Tests
     // DataDirectory is the process's own setting, so these tests run one at a time, in one class.
     public class TagsDataProviderTests
     {
+        private readonly string databasePath;
+
         public TagsDataProviderTests()
         {
             // Each test works on a copy of the shipped, empty database in a fresh folder.
             string folder = Path.Combine(Path.GetTempPath(), "oys-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
-            File.Copy(Path.Combine(AppContext.BaseDirectory, "OrgYrSrch.s3db"), Path.Combine(folder, "OrgYrSrch.s3db"));
+            this.databasePath = Path.Combine(folder, "OrgYrSrch.s3db");
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "OrgYrSrch.s3db"), this.databasePath);
             AppDomain.CurrentDomain.SetData("DataDirectory", folder);
         }
 
@@ -39,6 +42,7 @@ namespace OrganizeYourSearch.Tests
             Assert.Equal(new[] { "sea level rise", "drought" }, instances.Select(i => i.Description));
             Assert.Equal(new[] { 12L, 5L }, instances.Select(i => i.EndPoint));
             Assert.Equal(0L, instances[0].StartPoint);
+            Assert.Equal(2, database.ExecuteNonQuery((int)tagId));
         }
 
         [Fact]
@@ -68,6 +72,26 @@ namespace OrganizeYourSearch.Tests
             Exception error = Assert.Throws<Exception>(() => database.GetTags(""));
 
             Assert.StartsWith("From SQLiteDatabase.GetTags()", error.Message);
+        }
+
+        [Fact]
+        public void EachCallLeavesTheDatabaseClosed()
+        {
+            // As WPFApplication opens the database, WinInsertTag tags a passage and TagCloud lists the tag's passages.
+            TagsDataProvider database = new TagsDataProvider();
+            long tagId = database.InsertIntoTags("climate");
+            database.InsertIntoTagInstanceDetails(new TagInstanceDetail(0, tagId, 0, 4, @"C:\docs\a\a.xaml", "A", null));
+            Assert.Equal(0, this.OpenHandles());
+
+            // A passage without a description cannot be read back.
+            Assert.Throws<Exception>(() => database.GetTagInstances(tagId));
+            Assert.Equal(0, this.OpenHandles());
+        }
+
+        private int OpenHandles()
+        {
+            // The handles this process holds on the database file, as Linux lists them.
+            return new DirectoryInfo("/proc/self/fd").GetFiles().Count(fd => fd.LinkTarget == this.databasePath);
         }
 
         private static void Tag(TagsDataProvider database, string tagName, int passages)
