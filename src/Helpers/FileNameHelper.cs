@@ -28,7 +28,8 @@ namespace OrganizeYourSearch.Helpers
 
         public static string RemoveExtension(string withExtension)
         {
-            string result = withExtension.Remove(withExtension.LastIndexOf('.'));
+            int position = withExtension.LastIndexOf('.');
+            string result = position > withExtension.LastIndexOf('\\') ? withExtension.Remove(position) : withExtension;
             return result;
         }
 

@@ -13,6 +13,7 @@ namespace OrganizeYourSearch.Tests
 
             Assert.Equal("report.xaml", FileNameHelper.GetFileNameOnlyWithExtension(chosen));
             Assert.Equal(@"C:\Users\me\Documents\OYS\report", FileNameHelper.RemoveExtension(chosen));
+            Assert.Equal(@"C:\Users\me\Documents\OYS.2\report", FileNameHelper.RemoveExtension(@"C:\Users\me\Documents\OYS.2\report"));
         }
     }
 }
