@@ -74,7 +74,7 @@ namespace OrganizeYourSearch
                 _annfileName = _fileName.Remove(_fileName.LastIndexOf("\\"));
                 _annfileName += "\\annotations.xml";
                 _annotationBuffer = new MemoryStream();
-                _annotationFileStream = new FileStream(_annfileName, FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite);
+                _annotationFileStream = new FileStream(_annfileName, FileMode.OpenOrCreate, System.IO.FileAccess.Read);
 
                 byte[] buffer;
                 if (_annotationFileStream.Length > 5)

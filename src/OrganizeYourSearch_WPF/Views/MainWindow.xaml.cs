@@ -360,7 +360,7 @@ namespace OrganizeYourSearch
                     {
                         //Code to read and load the document into the container.
                         var textRange = new TextRange(fd.ContentStart, fd.ContentEnd);
-                        using (FileStream fileStream = System.IO.File.Open(openDialog.FileName, FileMode.Open))
+                        using (FileStream fileStream = System.IO.File.Open(openDialog.FileName, FileMode.Open, FileAccess.Read))
                         {
                             try
                             {
@@ -425,7 +425,7 @@ namespace OrganizeYourSearch
 
                     //Code to read and load the document into the container.
                     var textRange = new TextRange(fd.ContentStart, fd.ContentEnd);
-                    using (FileStream fileStream = System.IO.File.Open(fileName, FileMode.Open))
+                    using (FileStream fileStream = System.IO.File.Open(fileName, FileMode.Open, FileAccess.Read))
                     {
                         try
                         {
