@@ -38,12 +38,13 @@ namespace OrganizeYourSearch
                 try
                 {
                     string url = "http://";
+                    string address = tbURLbox.Text.Trim();
 
                     // add http:// if it is missing
-                    if (!tbURLbox.Text.StartsWith("http://") && !tbURLbox.Text.StartsWith("https://"))
-                        url += tbURLbox.Text;
+                    if (!address.StartsWith("http://", StringComparison.OrdinalIgnoreCase) && !address.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
+                        url += address;
                     else
-                        url = tbURLbox.Text;
+                        url = address;
 
                     Uri uri = new Uri(url.Trim(), UriKind.RelativeOrAbsolute); // Uri for the address given.
                     wbBrowser.Navigate(uri);
