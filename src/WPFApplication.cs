@@ -24,6 +24,7 @@ namespace OrganizeYourSearch
             catch (Exception ex)
             {
                 MessageBox.Show("From WPFApplication Constructor\n" + ex.Message);
+                this.Shutdown();
             }
         }
 

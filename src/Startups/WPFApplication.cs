@@ -21,6 +21,7 @@ namespace OrganizeYourSearch.Startups
             catch (Exception ex)
             {
                 MessageBox.Show("From WPFApplication Constructor\n" + ex.Message);
+                this.Shutdown();
             }
         }
 
